@@ -45,8 +45,8 @@ namespace FA.FrameCommon
             mUserAccessDictionary = new Dictionary<FAUserLevel, Dictionary<string, bool>>();
             Dictionary<string, bool> AdministratorPermissions = new Dictionary<string, bool>();
             // Add, Remove, Rename, Scan, SetAddress, UpdateCatalog, SaveLastKnown and DAQWrite
-            // have no option character, so a non-empty option string makes them true for every
-            // role, overriding the false role defaults.
+            // have no option character, so they keep their role defaults whatever the option
+            // string.
             AdministratorPermissions.Add("Add", IsOperationEnabledByOption("Add" , true , opt));
             AdministratorPermissions.Add("Remove", IsOperationEnabledByOption("Remove" , true , opt));
             AdministratorPermissions.Add("Rename", IsOperationEnabledByOption("Rename" , true , opt));
@@ -176,7 +176,7 @@ namespace FA.FrameCommon
             {
                 char[] optArray = opt.ToCharArray();
                 // Upload and Download check the length; when the string is too short, they fall
-                // through to true rather than the role default.
+                // through to the role default.
                 if (optArray != null && optArray.Length > 9)
                 {
                     if (optArray[9] == '0')
@@ -197,8 +197,8 @@ namespace FA.FrameCommon
                 }
             }
             // Reached by operations that have no option character, and by too-short strings for
-            // Upload and Download; the role default is ignored here.
-            return true;
+            // Upload and Download; they keep the role default.
+            return defaultEnabled;
         }
         #endregion
     }

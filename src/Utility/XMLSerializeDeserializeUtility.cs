@@ -63,10 +63,9 @@ namespace FA.FrameCommon.Utility
                 // Clearing the resolver stops the reader from fetching external DTDs or entities
                 // while parsing the file.
                 reader.XmlResolver = null;
-                while (reader.Read())
-                {
-                    toreturn += reader.Read();
-                }
+                System.Xml.XmlDocument document = new System.Xml.XmlDocument();
+                document.Load(reader);
+                toreturn = document.OuterXml;
             }
             catch
             {

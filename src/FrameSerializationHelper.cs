@@ -55,8 +55,8 @@ namespace FA.FrameCommon
         }
 
         /// <summary>
-        /// Returns null for a null type or object. If both serialization attempts fail, it returns
-        /// the empty stream created below instead of throwing.
+        /// Returns null for a null type or object. If both serialization attempts fail, the
+        /// exception of the second goes to the caller.
         /// </summary>
         public static MemoryStream WriteObjectToStreamEx(Type type, List<Type> knownTypeList, object obj)
         {
@@ -82,6 +82,7 @@ namespace FA.FrameCommon
                 }
                 catch
                 {
+                    throw;
                 }
             }
 

@@ -138,7 +138,7 @@ namespace FA.FrameCommon.Utility
         public static Guid GetCommunicationReference(Guid protocolId, String connectResponse)
         {
             // Guid.Empty is returned when no transformer exists, the response cannot be parsed, or
-            // any exception occurs, since the catch swallows everything.
+            // any exception occurs; the catch logs the exception.
             Guid communicationReference = Guid.Empty;
             try
             {
@@ -154,8 +154,9 @@ namespace FA.FrameCommon.Utility
                     }
                 }
             }
-            catch
+            catch (Exception ex)
             {
+                Logger.LogInternalMessage(InternalLogCategory.Error, ex.Message, "TransformerUtility", "GetCommunicationReference()");
             }
 
             return communicationReference;

@@ -59,13 +59,15 @@ namespace FA.FrameCommon.Utility
             string toreturn = string.Empty;
             try
             {
-                System.Xml.XmlTextReader reader = new System.Xml.XmlTextReader(location);
-                // Clearing the resolver stops the reader from fetching external DTDs or entities
-                // while parsing the file.
-                reader.XmlResolver = null;
-                System.Xml.XmlDocument document = new System.Xml.XmlDocument();
-                document.Load(reader);
-                toreturn = document.OuterXml;
+                using (System.Xml.XmlTextReader reader = new System.Xml.XmlTextReader(location))
+                {
+                    // Clearing the resolver stops the reader from fetching external DTDs or entities
+                    // while parsing the file.
+                    reader.XmlResolver = null;
+                    System.Xml.XmlDocument document = new System.Xml.XmlDocument();
+                    document.Load(reader);
+                    toreturn = document.OuterXml;
+                }
             }
             catch
             {

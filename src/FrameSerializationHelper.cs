@@ -117,13 +117,10 @@ namespace FA.FrameCommon
             switch (deserializerType)
             {
                 case DeserializerType.DT_DeviceDataTypeInfo:
-                    Type type;
-                    Attribute attr;
-                    type = typeof(DeviceIdentInfoTypeAttribute);
                     // The indexer assumes the assembly carries the attribute. If it does not,
                     // indexing the empty array throws.
-                    attr = (DeviceIdentInfoTypeAttribute)assembly.GetCustomAttributes(type, false)[0];
-                    return new DataContractSerializer((attr as DeviceIdentInfoTypeAttribute).DeviceIdentInfoType);
+                    DeviceIdentInfoTypeAttribute attr = (DeviceIdentInfoTypeAttribute)assembly.GetCustomAttributes(typeof(DeviceIdentInfoTypeAttribute), false)[0];
+                    return new DataContractSerializer(attr.DeviceIdentInfoType);
 
                 default:
                     // Only device data type info is supported; every other kind yields null.

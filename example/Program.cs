@@ -33,7 +33,7 @@ namespace FA.FrameCommon.Example
 
             protected override void DoWork()
             {
-                ((AsyncResult<object>)this.mAsyncResult).SetAsCompleted((object)"PT-101");
+                ((AsyncResult<object>)this.mAsyncResult).SetAsCompleted("PT-101");
             }
         }
 

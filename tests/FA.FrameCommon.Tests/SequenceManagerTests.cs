@@ -50,7 +50,7 @@ namespace FA.FrameCommon.Tests
                 }
                 else
                 {
-                    ((AsyncResult<object>)this.mAsyncResult).SetAsCompleted((object)"done");
+                    ((AsyncResult<object>)this.mAsyncResult).SetAsCompleted("done");
                 }
             }
 
@@ -88,7 +88,7 @@ namespace FA.FrameCommon.Tests
             {
                 CancellableAsyncResult<object> result = (CancellableAsyncResult<object>)this.mAsyncResult;
                 SpinWait.SpinUntil(() => result.IsCancelled, 5000);
-                result.SetAsCompleted((object)"not cancelled");
+                result.SetAsCompleted("not cancelled");
             }
         }
 
